@@ -924,21 +924,19 @@ namespace LanmeLin
             Vector3 up = new Vector3(0, 1, 0);
            
             // When the direction is close to the Y axis, the default up would be parallel to
-            // forward and CreateWorld could not build a basis. These tests are on signed
-            // components, so they also fire for any negative X or Z, not only near-zero ones.
-            if ( (dirVec.X < 0.0001f && dirVec.Z < 0.0001f ) )
+            // forward and CreateWorld could not build a basis.
+            if ( (System.Math.Abs(dirVec.X) < 0.0001f && System.Math.Abs(dirVec.Z) < 0.0001f ) )
             {
                 up = new Vector3(1, 0, 0);
             }
            
             
-            // The up vector chosen last wins, so this and the next test override the X-axis choice
-            // made just above.
-            if ((dirVec.Y < 0.0001f && dirVec.X < 0.0001f ))
+            // A direction close to the Z or the X axis takes (1,1,1) as its up instead.
+            if ((System.Math.Abs(dirVec.Y) < 0.0001f && System.Math.Abs(dirVec.X) < 0.0001f ))
             {
                 up = new Vector3(1, 1, 1);
             }
-            if ((dirVec.Y < 0.0001f && dirVec.Z < 0.0001f ))
+            if ((System.Math.Abs(dirVec.Y) < 0.0001f && System.Math.Abs(dirVec.Z) < 0.0001f ))
             {
                 up = new Vector3(1, 1, 1);
             }
