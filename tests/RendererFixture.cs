@@ -63,6 +63,12 @@ namespace LanmeLin.Tests{
                 .ToList();
         }
 
+        protected static void AssertBounds(Vector3 min, Vector3 max, RecordedDraw draw){
+            Vector3[] world = draw.WorldPositions();
+            AssertNear(min, new Vector3(world.Min(v => v.X), world.Min(v => v.Y), world.Min(v => v.Z)));
+            AssertNear(max, new Vector3(world.Max(v => v.X), world.Max(v => v.Y), world.Max(v => v.Z)));
+        }
+
         protected static void AssertNear(Vector3 expected, Vector3 actual){
             Assert.Equal(expected.X, actual.X, 3);
             Assert.Equal(expected.Y, actual.Y, 3);
