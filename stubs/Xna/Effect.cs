@@ -25,9 +25,9 @@ namespace Microsoft.Xna.Framework.Graphics{
             }
             string[] techniques = Regex.Split(source, @"\btechnique\w*\s+");
             foreach (string technique in techniques.Skip(1)){
-                EffectTechnique t = new EffectTechnique{Name = Regex.Match(technique, @"^\w+").Value};
-                foreach (Match pass in Regex.Matches(technique, @"\bpass\s+(\w+)")){
-                    t.Passes.Add(new EffectPass{effect = this, Name = pass.Groups[1].Value});
+                EffectTechnique t = new EffectTechnique();
+                foreach (Match pass in Regex.Matches(technique, @"\bpass\s+\w+")){
+                    t.Passes.Add(new EffectPass{effect = this});
                 }
                 Techniques.Add(t);
             }
@@ -46,7 +46,7 @@ namespace Microsoft.Xna.Framework.Graphics{
         private readonly Dictionary<string, EffectParameter> parameters = new Dictionary<string, EffectParameter>();
 
         internal void Add(string name){
-            parameters[name] = new EffectParameter{Name = name};
+            parameters[name] = new EffectParameter();
         }
 
         /// <summary>
@@ -65,7 +65,6 @@ namespace Microsoft.Xna.Framework.Graphics{
     }
 
     public class EffectParameter{
-        public string Name;
         internal object value;
 
         public void SetValue(Matrix value){
@@ -78,13 +77,11 @@ namespace Microsoft.Xna.Framework.Graphics{
     }
 
     public class EffectTechnique{
-        public string Name;
         public readonly List<EffectPass> Passes = new List<EffectPass>();
     }
 
     public class EffectPass{
         internal Effect effect;
-        public string Name;
 
         public void Begin(){
             if (!effect.begun){
