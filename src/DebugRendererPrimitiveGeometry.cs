@@ -166,9 +166,9 @@ namespace LanmeLin{
             VertexPositionColor x2 =
                 new VertexPositionColor(new Vector3(The_SIZE, -The_SIZE, NEGATIVE_LENGTH), Color.Green);
             VertexPositionColor x3 =
-                new VertexPositionColor(new Vector3(-The_SIZE, The_SIZE, NEGATIVE_LENGTH), Color.Green);
-            VertexPositionColor x4 =
                 new VertexPositionColor(new Vector3(-The_SIZE, -The_SIZE, NEGATIVE_LENGTH), Color.Green);
+            VertexPositionColor x4 =
+                new VertexPositionColor(new Vector3(-The_SIZE, The_SIZE, NEGATIVE_LENGTH), Color.Green);
 
             //creates a box-triangle, but with invisible sides, so creates a box with no faces
             vertices.AddLast(a);
