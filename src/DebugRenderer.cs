@@ -391,9 +391,9 @@ namespace LanmeLin
 
         static public void AddLinePermanently(Vector3 startPos, Vector3 endPos, Color colour)
         {
-            // -99 is the frame count used throughout to mean the shape is never removed. Every
-            // Permanently overload passes this same value.
-            AddLine(startPos, endPos, colour, -99);
+            // PermanentDummyValue (-99) is the frame count used throughout to mean the shape is never
+            // removed. Every Permanently overload passes this same value.
+            AddLine(startPos, endPos, colour, DebugRendererPrimitive.PermanentDummyValue);
         }
 
 
@@ -423,7 +423,7 @@ namespace LanmeLin
 
         static public void AddArrowPermanently(Vector3 startPos, Vector3 endPos , Color colour)
         {
-            AddArrow(startPos, endPos, colour , -99);
+            AddArrow(startPos, endPos, colour , DebugRendererPrimitive.PermanentDummyValue);
         }
 
 
@@ -452,7 +452,7 @@ namespace LanmeLin
 
         static public void AddArrowPermanently(Vector3 startPos, float rotation , Color colour)
         {
-            AddArrow(startPos, rotation, colour, -99);
+            AddArrow(startPos, rotation, colour, DebugRendererPrimitive.PermanentDummyValue);
         }
 
 
@@ -481,7 +481,7 @@ namespace LanmeLin
 
         static public void AddBonePermanently(Matrix bone, float length, Color colour)
         {
-            AddBone(bone, length, colour, -99);
+            AddBone(bone, length, colour, DebugRendererPrimitive.PermanentDummyValue);
         }
 
 
@@ -508,7 +508,7 @@ namespace LanmeLin
 
         static public void AddBoneSingleLinePermanently(Matrix bone, float length, Color colour)
         {
-            AddBoneSingleLine(bone, length, colour, -99);
+            AddBoneSingleLine(bone, length, colour, DebugRendererPrimitive.PermanentDummyValue);
         }
 
 
@@ -539,12 +539,12 @@ namespace LanmeLin
         /// </summary>
         static public void AddSpherePermanently(float xx, float zz)
         {
-            AddSphere( new Vector3(xx, 0, zz  ), 0.3f  , Color.White , -99);
+            AddSphere( new Vector3(xx, 0, zz  ), 0.3f  , Color.White , DebugRendererPrimitive.PermanentDummyValue);
         }
 
         static public void AddSpherePermanently(Vector3 centre, float diameter, Color colour)
         {
-            AddSphere(centre, diameter, colour ,  -99);
+            AddSphere(centre, diameter, colour , DebugRendererPrimitive.PermanentDummyValue);
         }
 
 
@@ -579,7 +579,7 @@ namespace LanmeLin
 
         static public void AddCapsulePermanently(Vector3 point1, Vector3 point2, float diameter, Color colour)
         {
-            AddCapsule(point1, point2, diameter, colour, -99);
+            AddCapsule(point1, point2, diameter, colour, DebugRendererPrimitive.PermanentDummyValue);
         }
 
 
@@ -609,7 +609,7 @@ namespace LanmeLin
 
         static public void AddCirclePermanently(Vector3 centre, float diameter, Color colour)
         {
-            AddCircle(centre, diameter, colour, -99);
+            AddCircle(centre, diameter, colour, DebugRendererPrimitive.PermanentDummyValue);
         }
 
 
@@ -641,7 +641,7 @@ namespace LanmeLin
 
         static public void AddPlanePermanently(Vector3 centre, Matrix orientation, float width_xz, Color colour)
         {
-            AddPlane(centre, orientation, width_xz, colour, -99);
+            AddPlane(centre, orientation, width_xz, colour, DebugRendererPrimitive.PermanentDummyValue);
         }
 
 
@@ -671,7 +671,7 @@ namespace LanmeLin
 
         static public void AddPlaneXZPermanently(Vector3 centre, float widthSquare, Color colour)
         {
-            AddPlaneXZ(centre, widthSquare, colour, -99);
+            AddPlaneXZ(centre, widthSquare, colour, DebugRendererPrimitive.PermanentDummyValue);
         }
 
 
@@ -703,7 +703,7 @@ namespace LanmeLin
 
         static public void AddPlaneXYPermanently(Vector3 centre, float widthSquare, Color colour)
         {
-            AddPlaneXY(centre, widthSquare, colour, -99);
+            AddPlaneXY(centre, widthSquare, colour, DebugRendererPrimitive.PermanentDummyValue);
         }
 
 
@@ -735,7 +735,7 @@ namespace LanmeLin
 
         static public void AddPlaneZYPermanently(Vector3 centre, float widthSquare, Color colour)
         {
-            AddPlaneZY(centre, widthSquare, colour, -99);
+            AddPlaneZY(centre, widthSquare, colour, DebugRendererPrimitive.PermanentDummyValue);
         }
 
 
@@ -773,7 +773,7 @@ namespace LanmeLin
 
          static public void AddBoxPermanently(Vector3 centre, Matrix orientation, Vector3 dimensionsXYZ, Color colour)
         {
-            AddBox(centre, orientation, dimensionsXYZ, colour, -99);
+            AddBox(centre, orientation, dimensionsXYZ, colour, DebugRendererPrimitive.PermanentDummyValue);
         }
 
 
@@ -799,7 +799,7 @@ namespace LanmeLin
 
         static public void AddBoxAxisAlignedPermanently(Vector3 centre, Vector3 dimensionsXYZ, Color colour)
         {
-            AddBoxAxisAligned(centre, dimensionsXYZ, colour, -99);
+            AddBoxAxisAligned(centre, dimensionsXYZ, colour, DebugRendererPrimitive.PermanentDummyValue);
         }
 
 
@@ -830,7 +830,7 @@ namespace LanmeLin
 
         static public void AddAxesPermanently(Matrix orientation, Vector3 dimensionsXYZ)
         {
-            AddAxes(orientation, dimensionsXYZ, -99);
+            AddAxes(orientation, dimensionsXYZ, DebugRendererPrimitive.PermanentDummyValue);
         }
 
 
@@ -859,7 +859,7 @@ namespace LanmeLin
 
         static public void AddAxesPermanently(Matrix orientation, Vector3 dimensionsXYZ, Color colour)
         {
-            AddAxes(orientation, dimensionsXYZ , colour , -99);
+            AddAxes(orientation, dimensionsXYZ , colour , DebugRendererPrimitive.PermanentDummyValue);
         }
 
         static public void AddFrustum(Matrix viewProjectionMatrix, Color colour, int numFramesToRender)
@@ -899,7 +899,7 @@ namespace LanmeLin
 
         static public void AddFrustumPermanently(Matrix viewProjectionMatrix, Color colour)
         {
-            AddFrustum(viewProjectionMatrix, colour, -99);
+            AddFrustum(viewProjectionMatrix, colour, DebugRendererPrimitive.PermanentDummyValue);
         }
 
 
