@@ -118,8 +118,7 @@ namespace LanmeLin
         /// </summary>
         static public void Update()
         {
-            LinkedListNode<DebugRendererPrimitive> pos = primitivesRenderList.First;
-            if (pos == null) return;
+            if (primitivesRenderList.First == null) return;
 
             LinkedList<DebugRendererPrimitive> newPosToDraw = new LinkedList<DebugRendererPrimitive>();
 
@@ -490,8 +489,7 @@ namespace LanmeLin
             Vector3 startPos = bone.Translation;
             // Forward is the matrix's -Z direction. It is scaled by length, so a matrix with scale
             // in it makes the line longer by that factor.
-            Vector3 endPos = bone.Forward;
-            Vector3 end = startPos + endPos * length;
+            Vector3 end = startPos + bone.Forward * length;
 
             AddLine(startPos, end,  colour, numFramesToRender);
         }

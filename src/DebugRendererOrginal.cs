@@ -29,8 +29,7 @@ namespace LanmeLin{
             lineEffect = contentManager.Load<Effect>("LineRenderer");
             // The declaration is set once here and never reset by Draw, so any other code that
             // changes the device declaration must restore it first.
-            var vdcl = new VertexDeclaration(graphicsDevice, VertexPositionColor.VertexElements);
-            graphicsDevice.VertexDeclaration = vdcl;
+            graphicsDevice.VertexDeclaration = new VertexDeclaration(graphicsDevice, VertexPositionColor.VertexElements);
             return true;
         }
 

@@ -227,14 +227,13 @@ namespace LanmeLin{
 
             //one line that rents the plane in two
             for (int i = 0; i <= Density; i++){
-                float iFloat = i;
-                VertexPositionColor vpc1 = new VertexPositionColor(new Vector3(-size, 0, -size + iFloat*StepSize),
+                VertexPositionColor vpc1 = new VertexPositionColor(new Vector3(-size, 0, -size + i*StepSize),
                     Color.Green);
-                VertexPositionColor vpc2 = new VertexPositionColor(new Vector3(size, 0, -size + iFloat*StepSize),
+                VertexPositionColor vpc2 = new VertexPositionColor(new Vector3(size, 0, -size + i*StepSize),
                     Color.Green);
-                VertexPositionColor vpc3 = new VertexPositionColor(new Vector3(-size + iFloat*StepSize, 0, -size),
+                VertexPositionColor vpc3 = new VertexPositionColor(new Vector3(-size + i*StepSize, 0, -size),
                     Color.Green);
-                VertexPositionColor vpc4 = new VertexPositionColor(new Vector3(-size + iFloat*StepSize, 0, size),
+                VertexPositionColor vpc4 = new VertexPositionColor(new Vector3(-size + i*StepSize, 0, size),
                     Color.Green);
                 vertices.AddLast(vpc1);
                 vertices.AddLast(vpc2);
@@ -256,8 +255,7 @@ namespace LanmeLin{
             int Density = 25;
             if (Density <= 0) Density = 1;
 
-            float DOUBLEPI = MathHelper.TwoPi;
-            float StepSize = DOUBLEPI/Density;
+            float StepSize = MathHelper.TwoPi/Density;
 
             VertexPositionColor vpc1, vpc2;
 
@@ -292,8 +290,7 @@ namespace LanmeLin{
             int Density = 20;
             if (Density <= 0) Density = 1;
 
-            float DOUBLEPI = MathHelper.TwoPi;
-            float StepSize = DOUBLEPI/Density;
+            float StepSize = MathHelper.TwoPi/Density;
 
             VertexPositionColor vpc1, vpc2;
             Matrix rot;
@@ -397,8 +394,7 @@ namespace LanmeLin{
             int Density = 25;
             if (Density <= 0) Density = 1;
 
-            float DOUBLEPI = MathHelper.TwoPi;
-            float StepSize = DOUBLEPI/Density;
+            float StepSize = MathHelper.TwoPi/Density;
 
             VertexPositionColor vpc1, vpc2;
 
@@ -453,8 +449,7 @@ namespace LanmeLin{
             int Density = 13;
             if (Density <= 0) Density = 1;
 
-            float DOUBLEPI = MathHelper.TwoPi;
-            float StepSize = DOUBLEPI/Density;
+            float StepSize = MathHelper.TwoPi/Density;
 
             VertexPositionColor vpc1, vpc2;
 
