@@ -119,12 +119,12 @@ namespace LanmeLin{
             }
             VertexPositionColor[] vpc = new VertexPositionColor[NumberOfVerts];
 
-            int coolId = 0;
+            int vertexOffset = 0;
             foreach (LinkedList<VertexPositionColor> primitve in buildVB_PrimitiveVertices){
                 // Copying each list at its running offset reproduces the offsets recorded by
                 // BuildListOfShapePrimitives; e.g. bone 24 verts at 0, plane starts at 24.
-                primitve.CopyTo(vpc, coolId);
-                coolId += primitve.Count;
+                primitve.CopyTo(vpc, vertexOffset);
+                vertexOffset += primitve.Count;
             }
             vb = new VertexBuffer(device, typeof (VertexPositionColor), vpc.Length, BufferUsage.None);
             vdcl = new VertexDeclaration(device, VertexPositionColor.VertexElements);
@@ -403,7 +403,7 @@ namespace LanmeLin{
             //radius / 2.5f...radius denotes the plane on which the arrow head circle line is situated....its also so like that shape is visible
             float radius2 = radius/2.5f;
             //its not technically meant to be Position-1, but use z axis instead so it is accurate with the shape
-            float ConstiveRadius = 1 - radius;
+            float headRingZ = 1 - radius;
             //initialise zero to one line
             vpc1 = new VertexPositionColor(new Vector3(0, 0, 0), BLACK);
             vpc2 = new VertexPositionColor(new Vector3(0, 0, 1), BLACK);
@@ -415,11 +415,11 @@ namespace LanmeLin{
                 float Angle = i*StepSize;
                 float NextAngle = (i + 1)*StepSize;
                 vpc1 = new VertexPositionColor(
-                    new Vector3((float) Math.Cos(Angle)*radius2, (float) Math.Sin(Angle)*radius2, ConstiveRadius),
+                    new Vector3((float) Math.Cos(Angle)*radius2, (float) Math.Sin(Angle)*radius2, headRingZ),
                     BLACK);
                 vpc2 = new VertexPositionColor(
                     new Vector3((float) Math.Cos(NextAngle)*radius2, (float) Math.Sin(NextAngle)*radius2,
-                        ConstiveRadius), BLACK);
+                        headRingZ), BLACK);
                 vertices.AddLast(vpc1);
                 vertices.AddLast(vpc2);
             }
@@ -427,7 +427,7 @@ namespace LanmeLin{
             for (int i = 0; i <= Density; i++){
                 float Angle = i*StepSize;
                 vpc1 = new VertexPositionColor(
-                    new Vector3((float) Math.Cos(Angle)*radius2, (float) Math.Sin(Angle)*radius2, ConstiveRadius),
+                    new Vector3((float) Math.Cos(Angle)*radius2, (float) Math.Sin(Angle)*radius2, headRingZ),
                     BLACK);
                 vpc2 = new VertexPositionColor(new Vector3(0, 0, 1), BLACK);
                 vertices.AddLast(vpc1);
