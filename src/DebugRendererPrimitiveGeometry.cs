@@ -247,7 +247,7 @@ namespace LanmeLin{
         }
 
         private static LinkedList<VertexPositionColor> CreateCircleShape(GraphicsDevice device){
-            Color BLACK = Color.Green;
+            Color vertexColour = Color.Green;
 
             LinkedList<VertexPositionColor> vertices = new LinkedList<VertexPositionColor>();
 
@@ -267,9 +267,9 @@ namespace LanmeLin{
                 float Angle = i*StepSize;
                 float NextAngle = (i + 1)*StepSize;
                 vpc1 = new VertexPositionColor(
-                    new Vector3((float) Math.Cos(Angle)*radius, 0, (float) Math.Sin(Angle)*radius), BLACK);
+                    new Vector3((float) Math.Cos(Angle)*radius, 0, (float) Math.Sin(Angle)*radius), vertexColour);
                 vpc2 = new VertexPositionColor(
-                    new Vector3((float) Math.Cos(NextAngle)*radius, 0, (float) Math.Sin(NextAngle)*radius), BLACK);
+                    new Vector3((float) Math.Cos(NextAngle)*radius, 0, (float) Math.Sin(NextAngle)*radius), vertexColour);
                 vertices.AddLast(vpc1);
                 vertices.AddLast(vpc2);
             }
@@ -281,7 +281,7 @@ namespace LanmeLin{
         }
 
         private static LinkedList<VertexPositionColor> CreateSphereShape(GraphicsDevice device){
-            Color BLACK = Color.Green;
+            Color vertexColour = Color.Green;
 
             LinkedList<VertexPositionColor> vertices = new LinkedList<VertexPositionColor>();
 
@@ -318,9 +318,9 @@ namespace LanmeLin{
                     float Angle1 = j*StepSize;
                     float Angle2 = (j + 1)*StepSize;
                     vpc1 = new VertexPositionColor(
-                        new Vector3((float) Math.Cos(Angle1)*radius, 0, (float) Math.Sin(Angle1)*radius), BLACK);
+                        new Vector3((float) Math.Cos(Angle1)*radius, 0, (float) Math.Sin(Angle1)*radius), vertexColour);
                     vpc2 = new VertexPositionColor(
-                        new Vector3((float) Math.Cos(Angle2)*radius, 0, (float) Math.Sin(Angle2)*radius), BLACK);
+                        new Vector3((float) Math.Cos(Angle2)*radius, 0, (float) Math.Sin(Angle2)*radius), vertexColour);
 
                     //rotate each independantly
                     vpc1.Position = Vector3.Transform(vpc1.Position, rot);
@@ -353,10 +353,10 @@ namespace LanmeLin{
                     vpc1 =
                         new VertexPositionColor(
                             new Vector3((float) Math.Cos(Angle1)*ZSection, (float) Math.Sin(Angle1)*ZSection,
-                                ZSection2), BLACK);
+                                ZSection2), vertexColour);
                     vpc2 = new VertexPositionColor(
                         new Vector3((float) Math.Cos(Angle2)*ZSection, (float) Math.Sin(Angle2)*ZSection,
-                            ZSection2), BLACK);
+                            ZSection2), vertexColour);
 
                     vertices.AddLast(vpc1);
                     vertices.AddLast(vpc2);
@@ -370,13 +370,13 @@ namespace LanmeLin{
         }
 
         private static LinkedList<VertexPositionColor> CreateLineShape(GraphicsDevice device){
-            Color BLACK = Color.Green;
+            Color vertexColour = Color.Green;
             LinkedList<VertexPositionColor> vertices = new LinkedList<VertexPositionColor>();
             Vector3 a = new Vector3(0, 0, 0);
             Vector3 b = new Vector3(0, 0, 1);
 
-            VertexPositionColor vpc1 = new VertexPositionColor(a, BLACK);
-            VertexPositionColor vpc2 = new VertexPositionColor(b, BLACK);
+            VertexPositionColor vpc1 = new VertexPositionColor(a, vertexColour);
+            VertexPositionColor vpc2 = new VertexPositionColor(b, vertexColour);
 
             vertices.AddLast(vpc1);
             vertices.AddLast(vpc2);
@@ -387,7 +387,7 @@ namespace LanmeLin{
         }
 
         private static LinkedList<VertexPositionColor> CreateArrowShape(GraphicsDevice device){
-            Color BLACK = Color.Green;
+            Color vertexColour = Color.Green;
             LinkedList<VertexPositionColor> vertices = new LinkedList<VertexPositionColor>();
 
             //Adjust quality of circle
@@ -405,8 +405,8 @@ namespace LanmeLin{
             //its not technically meant to be Position-1, but use z axis instead so it is accurate with the shape
             float headRingZ = 1 - radius;
             //initialise zero to one line
-            vpc1 = new VertexPositionColor(new Vector3(0, 0, 0), BLACK);
-            vpc2 = new VertexPositionColor(new Vector3(0, 0, 1), BLACK);
+            vpc1 = new VertexPositionColor(new Vector3(0, 0, 0), vertexColour);
+            vpc2 = new VertexPositionColor(new Vector3(0, 0, 1), vertexColour);
             //first line
             vertices.AddLast(vpc1);
             vertices.AddLast(vpc2);
@@ -416,10 +416,10 @@ namespace LanmeLin{
                 float NextAngle = (i + 1)*StepSize;
                 vpc1 = new VertexPositionColor(
                     new Vector3((float) Math.Cos(Angle)*radius2, (float) Math.Sin(Angle)*radius2, headRingZ),
-                    BLACK);
+                    vertexColour);
                 vpc2 = new VertexPositionColor(
                     new Vector3((float) Math.Cos(NextAngle)*radius2, (float) Math.Sin(NextAngle)*radius2,
-                        headRingZ), BLACK);
+                        headRingZ), vertexColour);
                 vertices.AddLast(vpc1);
                 vertices.AddLast(vpc2);
             }
@@ -428,8 +428,8 @@ namespace LanmeLin{
                 float Angle = i*StepSize;
                 vpc1 = new VertexPositionColor(
                     new Vector3((float) Math.Cos(Angle)*radius2, (float) Math.Sin(Angle)*radius2, headRingZ),
-                    BLACK);
-                vpc2 = new VertexPositionColor(new Vector3(0, 0, 1), BLACK);
+                    vertexColour);
+                vpc2 = new VertexPositionColor(new Vector3(0, 0, 1), vertexColour);
                 vertices.AddLast(vpc1);
                 vertices.AddLast(vpc2);
             }
@@ -441,7 +441,7 @@ namespace LanmeLin{
         }
 
         private static LinkedList<VertexPositionColor> CreateTubeForCapsuleShape(GraphicsDevice device){
-            Color BLACK = Color.Green;
+            Color vertexColour = Color.Green;
 
             LinkedList<VertexPositionColor> vertices = new LinkedList<VertexPositionColor>();
 
@@ -462,9 +462,9 @@ namespace LanmeLin{
                 float Angle = i*StepSize;
 
                 vpc1 = new VertexPositionColor(
-                    new Vector3((float) Math.Cos(Angle)*radius, (float) Math.Sin(Angle)*radius, 0), BLACK);
+                    new Vector3((float) Math.Cos(Angle)*radius, (float) Math.Sin(Angle)*radius, 0), vertexColour);
                 vpc2 = new VertexPositionColor(
-                    new Vector3((float) Math.Cos(Angle)*radius, (float) Math.Sin(Angle)*radius, 1), BLACK);
+                    new Vector3((float) Math.Cos(Angle)*radius, (float) Math.Sin(Angle)*radius, 1), vertexColour);
                 vertices.AddLast(vpc1);
                 vertices.AddLast(vpc2);
             }
@@ -477,7 +477,7 @@ namespace LanmeLin{
         }
 
         private static LinkedList<VertexPositionColor> CreateBoxPrimitive(GraphicsDevice device){
-            Color BLACK = Color.Green;
+            Color vertexColour = Color.Green;
 
             LinkedList<VertexPositionColor> vertices = new LinkedList<VertexPositionColor>();
 
@@ -506,36 +506,36 @@ namespace LanmeLin{
                 new Vector3(0*The_SIZE - The_SIZE, 0*The_SIZE - The_SIZE, 0*The_SIZE + The_SIZE);
 
             //creates a box-triangle, but with invisible sides, so creates a box with no faces
-            vertices.AddLast(new VertexPositionColor(zfront, BLACK));
-            vertices.AddLast(new VertexPositionColor(xfront, BLACK));
-            vertices.AddLast(new VertexPositionColor(xfront, BLACK));
-            vertices.AddLast(new VertexPositionColor(xfront1, BLACK));
-            vertices.AddLast(new VertexPositionColor(xfront1, BLACK));
-            vertices.AddLast(new VertexPositionColor(yfront, BLACK));
-            vertices.AddLast(new VertexPositionColor(yfront, BLACK));
-            vertices.AddLast(new VertexPositionColor(zfront, BLACK));
+            vertices.AddLast(new VertexPositionColor(zfront, vertexColour));
+            vertices.AddLast(new VertexPositionColor(xfront, vertexColour));
+            vertices.AddLast(new VertexPositionColor(xfront, vertexColour));
+            vertices.AddLast(new VertexPositionColor(xfront1, vertexColour));
+            vertices.AddLast(new VertexPositionColor(xfront1, vertexColour));
+            vertices.AddLast(new VertexPositionColor(yfront, vertexColour));
+            vertices.AddLast(new VertexPositionColor(yfront, vertexColour));
+            vertices.AddLast(new VertexPositionColor(zfront, vertexColour));
 
-            vertices.AddLast(new VertexPositionColor(zback, BLACK));
-            vertices.AddLast(new VertexPositionColor(xback, BLACK));
-            vertices.AddLast(new VertexPositionColor(xback, BLACK));
-            vertices.AddLast(new VertexPositionColor(xback1, BLACK));
-            vertices.AddLast(new VertexPositionColor(xback1, BLACK));
-            vertices.AddLast(new VertexPositionColor(yback, BLACK));
-            vertices.AddLast(new VertexPositionColor(yback, BLACK));
-            vertices.AddLast(new VertexPositionColor(zback, BLACK));
+            vertices.AddLast(new VertexPositionColor(zback, vertexColour));
+            vertices.AddLast(new VertexPositionColor(xback, vertexColour));
+            vertices.AddLast(new VertexPositionColor(xback, vertexColour));
+            vertices.AddLast(new VertexPositionColor(xback1, vertexColour));
+            vertices.AddLast(new VertexPositionColor(xback1, vertexColour));
+            vertices.AddLast(new VertexPositionColor(yback, vertexColour));
+            vertices.AddLast(new VertexPositionColor(yback, vertexColour));
+            vertices.AddLast(new VertexPositionColor(zback, vertexColour));
 
             // These four pairs join the front face at z=-0.5 to the back face at z=+0.5.
-            vertices.AddLast(new VertexPositionColor(zfront, BLACK));
-            vertices.AddLast(new VertexPositionColor(zback, BLACK));
+            vertices.AddLast(new VertexPositionColor(zfront, vertexColour));
+            vertices.AddLast(new VertexPositionColor(zback, vertexColour));
 
-            vertices.AddLast(new VertexPositionColor(xfront, BLACK));
-            vertices.AddLast(new VertexPositionColor(xback, BLACK));
+            vertices.AddLast(new VertexPositionColor(xfront, vertexColour));
+            vertices.AddLast(new VertexPositionColor(xback, vertexColour));
 
-            vertices.AddLast(new VertexPositionColor(xfront1, BLACK));
-            vertices.AddLast(new VertexPositionColor(xback1, BLACK));
+            vertices.AddLast(new VertexPositionColor(xfront1, vertexColour));
+            vertices.AddLast(new VertexPositionColor(xback1, vertexColour));
 
-            vertices.AddLast(new VertexPositionColor(yfront, BLACK));
-            vertices.AddLast(new VertexPositionColor(yback, BLACK));
+            vertices.AddLast(new VertexPositionColor(yfront, vertexColour));
+            vertices.AddLast(new VertexPositionColor(yback, vertexColour));
 
 
             BuildListOfShapePrimitives(DebugRendererPrimitiveType.Box, vertices);
